@@ -112,6 +112,8 @@ public class Home : MonoBehaviour {
 
         level.text = (levelIndex + 1) + string.Empty;
 
+        shortcut.sprite = getShortCut();
+
         setButtonStatus();
     }
 

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The tests' part as the host, beside the example's Scenes: a new run, the scenes the test builds,
+/// and checks of what the game saved and loaded.
+/// </summary>
+static class Stage
+{
+    public static readonly List<string> loaded = new List<string>();
+    public static Transform world;
+
+    /// <summary>
+    /// A new run with no progress; when the game loads the scene called name, build makes it.
+    /// </summary>
+    public static void start(string name, Action build)
+    {
+        Host.Reset();
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+        loaded.Clear();
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            loaded.Add(scene.name);
+            if (scene.name != name)
+                return;
+            world = new GameObject("World").transform;
+            world.gameObject.SetActive(false);
+            build();
+            Scenes.open();
+            world.gameObject.SetActive(true);
+        };
+    }
+
+    /// <summary>
+    /// A new run that plays level index, loaded through the game, whose scene build makes.
+    /// </summary>
+    public static void level(int index, Action build)
+    {
+        start("Level" + (index + 1), build);
+        LevelLoadManager.loadLevel(index);
+        Host.Frame();
+        Host.Frame();
+    }
+
+    /// <summary>
+    /// An object outside the Canvas, at a world position.
+    /// </summary>
+    public static T obj<T>(string name, float x, float y) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(world, false);
+        go.transform.localPosition = new Vector3(x, y, 0);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Level index was solved: the next scene loaded and the best level was saved.
+    /// </summary>
+    public static void solved(int index)
+    {
+        Assert.Equal(index == 29 ? "ToBeContiue" : "Level" + (index + 2), loaded.Last());
+        Assert.Equal(Math.Min(index + 1, 29), Data.getLevelBest());
+    }
+
+    public static void tap(Component component)
+    {
+        Scenes.press(Scenes.screenPoint(component));
+        Scenes.release();
+    }
+
+    public static void drag(Vector2 from, Vector2 to, int frames)
+    {
+        Scenes.press(from);
+        for (int i = 1; i <= frames; i++)
+            Scenes.moveTo(from + (to - from) * ((float)i / frames));
+        Scenes.release();
+    }
+}
