@@ -18,12 +18,19 @@ static class Stage
     public static Transform world;
 
     /// <summary>
-    /// A new run with no progress; when the game loads the scene called name, build makes it.
+    /// The music and the effects that SoundManager plays.
+    /// </summary>
+    public static AudioSource music { get { return SoundManager.instance.gameObject.GetComponents<AudioSource>()[0]; } }
+    public static AudioSource effects { get { return SoundManager.instance.gameObject.GetComponents<AudioSource>()[1]; } }
+
+    /// <summary>
+    /// A new run with no progress, on an iPhone (which shows no promotion); when the game loads the scene called name, build makes it.
     /// </summary>
     public static void start(string name, Action build)
     {
         Host.Reset();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+        Application.platform = RuntimePlatform.IPhonePlayer;
         loaded.Clear();
         SceneManager.sceneLoaded += (scene, mode) =>
         {

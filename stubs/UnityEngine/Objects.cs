@@ -107,6 +107,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public static GameObject Find(string name)
         {
             return all.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
