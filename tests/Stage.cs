@@ -57,6 +57,17 @@ static class Stage
     }
 
     /// <summary>
+    /// A new run that plays level index, whose script T lies on a full-screen object in the Canvas and
+    /// whose other objects build makes.
+    /// </summary>
+    public static T level<T>(int index, Action<T> build) where T : Component
+    {
+        T script = null;
+        level(index, () => build(script = Scenes.ui<T>(typeof(T).Name, Scenes.newCanvas(), 0, 0, 720, 1280)));
+        return script;
+    }
+
+    /// <summary>
     /// An object outside the Canvas, at a world position.
     /// </summary>
     public static T obj<T>(string name, float x, float y) where T : Component
@@ -79,6 +90,32 @@ static class Stage
     public static void tap(Component component)
     {
         Scenes.press(Scenes.screenPoint(component));
+        Scenes.release();
+    }
+
+    /// <summary>
+    /// Runs frames until done says so, for at most the given time.
+    /// </summary>
+    public static void until(Func<bool> done, float seconds = 30)
+    {
+        for (int i = 0; i < seconds * 60 && !done(); i++)
+            Host.Frame();
+    }
+
+    /// <summary>
+    /// Presses at a world point and moves in a circle round centre, a step of angle a frame.
+    /// </summary>
+    public static void circle(Vector2 centre, float radius, float step, int frames, GameObject mouseMessages = null)
+    {
+        for (int i = 0; i <= frames; i++)
+        {
+            Vector2 p = centre + new Vector2(MathF.Cos(i * step), MathF.Sin(i * step)) * radius;
+            Input.mousePosition = new Vector2(p.x * 100 + 360, p.y * 100 + 640);
+            Input.SetMouseButton(true);
+            if (mouseMessages != null)
+                mouseMessages.SendMessage(i == 0 ? "OnMouseDown" : "OnMouseDrag");
+            Host.Frame();
+        }
         Scenes.release();
     }
 
