@@ -108,7 +108,7 @@ public class Level9: MonoBehaviour
 					break;
 				}
 			} else {
-				itemsCopy [index].color = itemsColor [index];
+				itemsCopy [index].color = itemsColor [items.IndexOf (itemsCopy [index])];
 			}
 			canDown = false;
 			yield return new WaitForSeconds (1);

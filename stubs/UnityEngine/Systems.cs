@@ -262,6 +262,8 @@ namespace UnityEngine
         }
     }
 
+    public enum RigidbodyConstraints2D { None = 0, FreezePosition = 3 }
+
     /// <summary>
     /// Moved each physics step by its forces, gravity times gravityScale, drag and angularDrag.
     /// </summary>
@@ -274,6 +276,7 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public float mass = 1;
         public float inertia = 1;
+        public RigidbodyConstraints2D constraints;
         Vector2 force;
         float torque;
 
@@ -296,6 +299,8 @@ namespace UnityEngine
             angularVelocity = (angularVelocity + torque / inertia * dt * Mathf.Rad2Deg) * (1 / (1 + dt * angularDrag));
             force = Vector2.zero;
             torque = 0;
+            if (constraints == RigidbodyConstraints2D.FreezePosition)
+                velocity = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);
             transform.Rotate(0, 0, angularVelocity * dt);
         }
