@@ -24,8 +24,8 @@ public class Level29 : MonoBehaviour {
         // the origin.
         screenSize += Vector2.one * 2;
         screenRect = new Rect();
-        screenRect.center = Vector2.zero;
         screenRect.size = screenSize;
+        screenRect.center = Vector2.zero;
     }
 
     void Start() {
