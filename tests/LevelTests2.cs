@@ -171,4 +171,160 @@ public class LevelTests2
         Host.Run(2);
         solved(20);
     }
+
+    [Fact]
+    public void Level22TurnTheHandlesToZeroInRange()
+    {
+        Level22 level = level<Level22>(21, l =>
+        {
+            l.Handlers = new[] { 3f, 0f, -3f }.Select(y => obj<Rigidbody2D>("handle", 0, y)).Select(body =>
+            {
+                body.gravityScale = 0;
+                body.angularDrag = 10;
+                body.constraints = RigidbodyConstraints2D.FreezePosition;
+                return body.gameObject;
+            }).ToArray();
+            l.progressLeft = ui<Image>("progressLeft", canvas, -200, 500, 100, 20);
+            l.progressRight = ui<Image>("progressRight", canvas, 200, 500, 100, 20);
+            l.numLeft = ui<Text>("numLeft", canvas, -200, 550, 100, 40);
+            l.NumRight = ui<Text>("numRight", canvas, 200, 550, 100, 40);
+        });
+        Action<int, string> turn = (handle, left) =>
+        {
+            Vector2 centre = level.Handlers[handle].transform.position;
+            for (int i = 0; i < 900 && level.numLeft.text != left; i++)
+            {
+                Vector2 p = centre + new Vector2(MathF.Cos(-0.2f * i), MathF.Sin(-0.2f * i)) * 1.5f;
+                Input.mousePosition = new Vector2(p.x * 100 + 360, p.y * 100 + 640);
+                Input.SetMouseButton(true);
+                Host.Frame();
+            }
+            release();
+            Host.Frame();
+        };
+        turn(1, "-29");
+        Host.Run(2);
+        Assert.Equal(0, level.Handlers[1].transform.eulerAngles.z);
+        Assert.Equal("-28", level.numLeft.text);
+        turn(0, "-16");
+        turn(1, "-20");
+        turn(2, "0");
+        Assert.Equal("0", level.NumRight.text);
+        solved(21);
+    }
+
+    [Fact]
+    public void Level23DragATargetIntoTheZone()
+    {
+        Level23 level = null;
+        Stage.level(22, () =>
+        {
+            newCanvas();
+            level = obj<Level23>("Level23", 0, 0);
+            image("zone", 200, 0);
+            level.target1 = ui<Image>("target1", canvas, -200, -300, 100, 100);
+            level.target2 = ui<Image>("target2", canvas, 0, -300, 100, 100);
+            image("decoy", 200, -300);
+        });
+        Vector2 decoy = new Vector2(560, 340);
+        drag(decoy, decoy + new Vector2(-50, 300), 5);
+        Assert.Equal(decoy, screenPoint(canvas.Find("decoy")));
+        Vector2 target = screenPoint(level.target1);
+        drag(target, target + new Vector2(350, 300), 5);
+        solved(22);
+    }
+
+    [Fact]
+    public void Level24StopItUprightThenStretchItToTheCorners()
+    {
+        Level24 level = level<Level24>(23, l =>
+        {
+            l.rect = ui<Image>("rect", canvas, 0, 0, 300, 400);
+            l.rect.transform.Rotate(0, 0, 45);
+            l.dots = new[] { new Vector2(-150, 200), new Vector2(150, 200), new Vector2(150, -200), new Vector2(-150, -200) }
+                .Select((d, i) => image("dot" + i, d.x, d.y, 60)).ToArray();
+            Array.ForEach(l.dots, dot => dot.SetActive(false));
+        });
+        Vector2 free = new Vector2(360, 200);
+        drag(free, free, 1);
+        Host.Run(0.1f);
+        drag(free, free, 1);
+        Assert.False(level.dots[0].activeSelf);
+        drag(free, free, 1);
+        until(() => level.rect.transform.eulerAngles.z >= 88, 2);
+        drag(free, free, 1);
+        Assert.True(level.dots[0].activeSelf);
+        Assert.Equal(0, level.rect.transform.eulerAngles.z);
+        drag(screenPoint(level.dots[0].transform), new Vector2(0, 1280), 10);
+        drag(screenPoint(level.dots[2].transform), new Vector2(720, 0), 10);
+        solved(23);
+    }
+
+    [Fact]
+    public void Level25PairEachTopWithItsBottom()
+    {
+        Button[] top = new Button[12], bottom = new Button[12];
+        level<Level25>(24, l =>
+        {
+            for (int i = 0; i < 12; i++)
+            {
+                top[i] = ui<Button>("top" + (i + 1), canvas, i * 50 - 275, 300, 40, 40);
+                bottom[i] = ui<Button>("bottom" + (i + 1), canvas, i * 50 - 275, -300, 40, 40);
+                top[i].gameObject.AddComponent<Image>();
+                bottom[i].gameObject.AddComponent<Image>();
+            }
+        });
+        Host.Run(2.5f);
+        top[0].onClick.Invoke();
+        Assert.Equal(Color.white, top[0].GetComponent<Image>().color);
+        bottom[1].onClick.Invoke();
+        Assert.False(top[11].gameObject.activeSelf);
+        Host.Run(2.5f);
+        for (int i = 0; i < 12; i++)
+        {
+            bottom[i].onClick.Invoke();
+            top[i].onClick.Invoke();
+        }
+        Host.Frame();
+        solved(24);
+    }
+
+    [Fact]
+    public void Level26TapTheNearestEachTime()
+    {
+        Button[] buttons = new Button[12];
+        Sprite plain = new Sprite();
+        Level26 level = level<Level26>(25, l =>
+        {
+            for (int i = 0; i < 12; i++)
+            {
+                buttons[i] = ui<Button>(i + 1 + "", canvas, i * 50 - 275, i * i * 5, 40, 40);
+                buttons[i].gameObject.AddComponent<Image>().overrideSprite = plain;
+            }
+            l.success = new Sprite();
+        });
+        buttons[0].onClick.Invoke();
+        buttons[2].onClick.Invoke();
+        Assert.Same(plain, buttons[0].GetComponent<Image>().overrideSprite);
+        foreach (Button button in buttons)
+            button.onClick.Invoke();
+        Host.Frame();
+        solved(25);
+    }
+
+    [Fact]
+    public void Level27HoldThePhoneUpsideDown()
+    {
+        Level27 level = level<Level27>(26, l => l.gameObject.AddComponent<Image>().fillAmount = 0.1f);
+        Image image = level.GetComponent<Image>();
+        Input.acceleration = new Vector3(0, 1, 0);
+        Host.Run(1);
+        Assert.InRange(image.fillAmount, 0.3f, 0.5f);
+        Input.acceleration = new Vector3(0, -1, 0);
+        Host.Run(2);
+        Assert.Equal(0.1f, image.fillAmount);
+        Input.acceleration = new Vector3(0, 1, 0);
+        Host.Run(3.1f);
+        solved(26);
+    }
 }
