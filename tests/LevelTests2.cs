@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Scenes;
@@ -326,5 +328,149 @@ public class LevelTests2
         Input.acceleration = new Vector3(0, 1, 0);
         Host.Run(3.1f);
         solved(26);
+    }
+
+    [Fact]
+    public void Level28ColourEveryCellOnce()
+    {
+        Level28 level = level<Level28>(27, l =>
+        {
+            l.gameObject.AddComponent<GridLayoutGroup>();
+            ((RectTransform)l.transform).sizeDelta = new Vector2(500, 1000);
+            for (int i = 0; i < 50; i++)
+                ui<Image>("cell" + i, l.transform, 0, 0, 10, 10);
+            l.mark = ui<Image>("mark", canvas, 0, 0, 10, 10);
+        });
+        Image first = level.transform.GetChild(12).GetComponent<Image>();
+        Action<Vector2[]> stroke = steps =>
+        {
+            Vector2 p = new Vector2(600, 640);
+            press(p);
+            foreach (Vector2 step in steps)
+                moveTo(p += step * 110);
+            release();
+        };
+        Vector2 left = new Vector2(-1, 0);
+        tap(first);
+        stroke(new[] { left, new Vector2(1, 0) });
+        Assert.Equal(Color.black, first.color);
+        Assert.False(level.mark.gameObject.activeSelf);
+        tap(first);
+        for (int row = 0; row < 10; row++)
+            stroke(new[] { left, left, left, left, new Vector2(0, row < 9 ? 1 : 0) });
+        solved(27);
+    }
+
+    [Fact]
+    public void Level29FlickItOffTheScreen()
+    {
+        Level29 level = null;
+        Stage.level(28, () =>
+        {
+            level = obj<Level29>("Level29", 0, -2);
+            level.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+            level.gameObject.AddComponent<SpriteRenderer>();
+        });
+        Vector2 p = screenPoint(level);
+        drag(p, p + new Vector2(300, 0), 30);
+        Host.Run(1);
+        Assert.Equal("Level29", loaded.Last());
+        Assert.Equal(p, screenPoint(level));
+        drag(p, p + new Vector2(300, 0), 2);
+        Host.Run(1);
+        solved(28);
+    }
+
+    [Fact]
+    public void Level30DrawEveryLineOnce()
+    {
+        Level30_dot[] dots = new Level30_dot[3];
+        GameObject[] lines = new GameObject[3];
+        level<Level30>(29, l =>
+        {
+            Transform lineParent = image("line", 0, 400).transform, dotParent = image("dot", 0, 0).transform;
+            ui<Image>("image", image("error", 0, -400).transform, 0, 0, 60, 60).transform.SetParent(image("e1", 0, -400).transform, false);
+            canvas.Find("e1").SetParent(canvas.Find("error"), false);
+            for (int i = 0; i < 3; i++)
+            {
+                lines[i] = ui<Image>("line" + (i + 1), lineParent, 0, 0, 10, 10).gameObject;
+                dots[i] = ui<Level30_dot>("dot" + (i + 1), dotParent, i * 200 - 200, 0, 60, 60);
+                ui<Image>("image", dots[i].transform, 0, 0, 60, 60);
+            }
+            for (int i = 0; i < 3; i++)
+                dots[i].dotInfos = new List<Level30_dot.DotInfo> {
+                    new Level30_dot.DotInfo { dot = dots[(i + 1) % 3], lines = new List<GameObject> { lines[i] } },
+                    new Level30_dot.DotInfo { dot = dots[(i + 2) % 3], lines = new List<GameObject> { lines[(i + 2) % 3] } } };
+            l.successSp = new Sprite();
+        });
+        Action<int> enter = i => dots[i].OnPointerEnter(new PointerEventData());
+        foreach (int i in new[] { 0, 1, 0 })
+            enter(i);
+        Assert.False(lines[0].activeSelf);
+        foreach (int i in new[] { 0, 1, 2, 0 })
+            enter(i);
+        Assert.True(lines.All(line => line.activeSelf));
+        Host.Run(0.2f);
+        solved(29);
+    }
+
+    [Fact]
+    public void Level_bak1RepeatSixRandomNotes()
+    {
+        Level_bak1 level = level<Level_bak1>(16, l =>
+        {
+            l.bg = Enumerable.Range(0, 6).Select(i => ui<Image>("bg" + i, canvas, 0, 0, 10, 10)).ToArray();
+            l.handle = Enumerable.Range(0, 8).Select(i => ui<Image>("key" + i, canvas, 0, 0, 10, 10)).ToArray();
+            Array.ForEach(l.handle, key => key.gameObject.AddComponent<Level17_item>());
+        });
+        AudioSource notes = level.GetComponent<AudioSource>();
+        Func<int> heard = () => int.Parse(notes.played.Last().name.Split('/').Last()) - 1;
+        Host.Run(2.6f);
+        down(level.handle[heard()]);
+        Assert.Equal(new Color(1, 1, 0), level.bg[0].color);
+        Host.Run(2.6f);
+        down(level.handle[(heard() + 1) % 8]);
+        Assert.Equal(Color.black, level.bg[0].color);
+        for (int k = 0; k < 6; k++)
+        {
+            Host.Run(2.6f);
+            down(level.handle[heard()]);
+        }
+        Host.Frame();
+        solved(16);
+    }
+
+    [Fact]
+    public void EndScreenFadesInInOrderAndRunsTheRedSequenceOnce()
+    {
+        ToBeContiue end = null;
+        start("ToBeContiue", () =>
+        {
+            end = ui<ToBeContiue>("ToBeContiue", newCanvas(), 0, 0, 720, 1280);
+            end.animationObj = new List<GameObject> { ui<Text>("a", canvas, 0, 400, 300, 60).gameObject, image("b", 0, 200),
+                ui<Text>("c", canvas, 0, 0, 300, 60).gameObject, image("d", 0, -200), ui<Text>("e", canvas, 0, -400, 300, 60).gameObject };
+            ui<Text>("note", end.animationObj[2].transform, 0, -50, 300, 40);
+            end.red = ui<Text>("red", canvas, 0, -100, 300, 60).gameObject;
+            end.fb = ui<Text>("fb", canvas, 0, -500, 300, 60);
+        });
+        Application.systemLanguage = SystemLanguage.ChineseSimplified;
+        SceneManager.LoadScene("ToBeContiue");
+        Host.Frame();
+        Host.Frame();
+        List<GameObject> objects = end.animationObj;
+        Assert.StartsWith("http://weibo", end.fb.text);
+        Assert.True(objects[0].activeSelf);
+        Assert.False(objects[1].activeSelf || end.red.activeSelf);
+        until(() => end.red.activeSelf, 5);
+        Assert.True(objects[2].activeSelf);
+        Assert.False(objects[3].activeSelf);
+        float y = objects[2].transform.position.y;
+        until(() => objects[3].activeSelf, 5);
+        Assert.True(objects[1].GetComponent<Image>().color.a <= 0);
+        Assert.Equal(y + 5, objects[2].transform.position.y, 3);
+        Vector3 red = end.red.transform.position;
+        Host.Run(3);
+        Assert.True(objects[4].GetComponent<Text>().color.a >= 1);
+        Assert.Equal(red, end.red.transform.position);
     }
 }

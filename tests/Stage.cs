@@ -31,6 +31,7 @@ static class Stage
         Host.Reset();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
         Application.platform = RuntimePlatform.IPhonePlayer;
+        Application.systemLanguage = SystemLanguage.English;
         loaded.Clear();
         SceneManager.sceneLoaded += (scene, mode) =>
         {
