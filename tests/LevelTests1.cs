@@ -313,19 +313,38 @@ public class LevelTests1
         solved(12);
     }
 
-    [Fact]
-    public void Level14TraceEveryCellButSixWhileLit()
+    /// <summary>
+    /// Level14's scene, with the tips button that a level holds.
+    /// </summary>
+    public static Level14 level14()
     {
-        Level14 level = level<Level14>(13, l =>
+        return level<Level14>(13, l =>
         {
             l.gameObject.AddComponent<GridLayoutGroup>();
             ((RectTransform)l.transform).sizeDelta = new Vector2(400, 500);
             for (int i = 0; i < 20; i++)
                 ui<Image>("cell" + i, l.transform, 0, 0, 10, 10).color = Color.black;
             l.shineGO = ui<Image>("light", canvas, 0, 500, 100, 100).gameObject;
+            tips(canvas);
         });
-        System.Func<int, Image> cell = i => level.transform.Find("cell" + i).GetComponent<Image>();
-        System.Action<int> enter = i => cell(i).GetComponent<Level14_cell>().OnPointerEnter(new PointerEventData());
+    }
+
+    public static Image cell(Level14 level, int i)
+    {
+        return level.transform.Find("cell" + i).GetComponent<Image>();
+    }
+
+    public static void enter(Level14 level, int i)
+    {
+        cell(level, i).GetComponent<Level14_cell>().OnPointerEnter(new PointerEventData());
+    }
+
+    [Fact]
+    public void Level14TraceEveryCellButSixWhileLit()
+    {
+        Level14 level = level14();
+        System.Func<int, Image> cell = i => LevelTests1.cell(level, i);
+        System.Action<int> enter = i => LevelTests1.enter(level, i);
         enter(7);
         Assert.Equal(Color.black, cell(7).color);
         Host.Run(1);
