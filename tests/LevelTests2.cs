@@ -16,6 +16,21 @@ public class LevelTests2
         return ui<Image>(name, canvas, x, y, size, size).gameObject;
     }
 
+    static Image[] row(string name, int count)
+    {
+        return Enumerable.Range(0, count).Select(i => ui<Image>(name + i, canvas, 0, 0, 10, 10)).ToArray();
+    }
+
+    /// <summary>
+    /// The eight piano keys of Level17's scene.
+    /// </summary>
+    static Image[] keys()
+    {
+        Image[] keys = row("key", 8);
+        Array.ForEach(keys, key => key.gameObject.AddComponent<Level17_item>());
+        return keys;
+    }
+
     static void down(Component handler)
     {
         handler.GetComponent<IPointerDownHandler>().OnPointerDown(new PointerEventData());
@@ -56,9 +71,8 @@ public class LevelTests2
     {
         Level17 level = level<Level17>(16, l =>
         {
-            l.bg = Enumerable.Range(0, 7).Select(i => ui<Image>("bg" + i, canvas, 0, 0, 10, 10)).ToArray();
-            l.handle = Enumerable.Range(0, 8).Select(i => ui<Image>("key" + i, canvas, 0, 0, 10, 10)).ToArray();
-            Array.ForEach(l.handle, key => key.gameObject.AddComponent<Level17_item>());
+            l.bg = row("bg", 7);
+            l.handle = keys();
         });
         AudioSource notes = level.GetComponent<AudioSource>();
         Host.Run(5.6f);
@@ -94,7 +108,7 @@ public class LevelTests2
     {
         Level19 level = level<Level19>(18, l =>
         {
-            l.items = Enumerable.Range(0, 10).Select(i => ui<Image>("item" + i, canvas, 0, 0, 10, 10)).ToList();
+            l.items = row("item", 10).ToList();
             l.right = ui<DotButton>("right", canvas, 200, -500, 100, 100);
         });
         for (int i = 0; i < 10; i++)
@@ -109,7 +123,7 @@ public class LevelTests2
     {
         Level19_bak level = level<Level19_bak>(18, l =>
         {
-            l.items = Enumerable.Range(0, 10).Select(i => ui<Image>("item" + i, canvas, 0, 0, 10, 10)).ToList();
+            l.items = row("item", 10).ToList();
             l.items.ForEach(item => item.color = Color.black);
             l.left = ui<DotButton>("left", canvas, -200, -500, 100, 100);
             l.right = ui<DotButton>("right", canvas, 200, -500, 100, 100);
@@ -419,9 +433,8 @@ public class LevelTests2
     {
         Level_bak1 level = level<Level_bak1>(16, l =>
         {
-            l.bg = Enumerable.Range(0, 6).Select(i => ui<Image>("bg" + i, canvas, 0, 0, 10, 10)).ToArray();
-            l.handle = Enumerable.Range(0, 8).Select(i => ui<Image>("key" + i, canvas, 0, 0, 10, 10)).ToArray();
-            Array.ForEach(l.handle, key => key.gameObject.AddComponent<Level17_item>());
+            l.bg = row("bg", 6);
+            l.handle = keys();
         });
         AudioSource notes = level.GetComponent<AudioSource>();
         Func<int> heard = () => int.Parse(notes.played.Last().name.Split('/').Last()) - 1;
