@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return 1f / 60f; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float time { get { return (float)Host.now; } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -101,7 +100,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+    public enum RuntimePlatform { Android, IPhonePlayer }
 
     public enum SystemLanguage { Chinese, ChineseSimplified, English }
 
