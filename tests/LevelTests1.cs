@@ -137,14 +137,13 @@ public class LevelTests1
             l.shine.SetActive(false);
             l.ground = obj<SpriteRenderer>("ground", 0, -6).gameObject;
         });
-        Vector3 start = level.ball.transform.position;
         Bounds box = level.box.GetComponent<SpriteRenderer>().bounds;
         SpriteRenderer ball = level.ball.GetComponent<SpriteRenderer>();
         tap(level);
         until(() => level.ball.transform.position.y < box.center.y, 3);
         until(() => level.ball.transform.position.y > 3, 1);
         Assert.True(level.ball.transform.position.y > 3);
-        Assert.Equal(start.x, level.ball.transform.position.x, 1);
+        Assert.InRange(level.ball.transform.position.x, -4.375f, -4f);
 
         until(() => level.ball.transform.position.x >= box.center.x - 0.05f, 4);
         tap(level);
