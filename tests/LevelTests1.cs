@@ -315,7 +315,7 @@ public class LevelTests1
     /// <summary>
     /// Level14's scene, with the tips button that a level holds.
     /// </summary>
-    public static Level14 level14()
+    internal static Level14 level14()
     {
         return level<Level14>(13, l =>
         {
@@ -328,12 +328,12 @@ public class LevelTests1
         });
     }
 
-    public static Image cell(Level14 level, int i)
+    internal static Image cell(Level14 level, int i)
     {
         return level.transform.Find("cell" + i).GetComponent<Image>();
     }
 
-    public static void enter(Level14 level, int i)
+    internal static void enter(Level14 level, int i)
     {
         cell(level, i).GetComponent<Level14_cell>().OnPointerEnter(new PointerEventData());
     }
