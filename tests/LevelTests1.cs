@@ -342,17 +342,15 @@ public class LevelTests1
     public void Level14TraceEveryCellButSixWhileLit()
     {
         Level14 level = level14();
-        System.Func<int, Image> cell = i => LevelTests1.cell(level, i);
-        System.Action<int> enter = i => LevelTests1.enter(level, i);
-        enter(7);
-        Assert.Equal(Color.black, cell(7).color);
+        enter(level, 7);
+        Assert.Equal(Color.black, cell(level, 7).color);
         Host.Run(1);
-        enter(7);
-        Assert.Equal(Color.white, cell(7).color);
-        enter(2);
-        Assert.Equal(Color.black, cell(7).color);
+        enter(level, 7);
+        Assert.Equal(Color.white, cell(level, 7).color);
+        enter(level, 2);
+        Assert.Equal(Color.black, cell(level, 7).color);
         foreach (int i in new[] { 7, 3, 2, 1, 0, 4, 5, 9, 8, 12, 16, 17, 13, 14, 18, 19, 15, 11, 10 })
-            enter(i);
+            enter(level, i);
         Host.Frame();
         solved(13);
     }
