@@ -124,30 +124,40 @@ public class LevelTests1
     [Fact]
     public void Level7DropTheBallIntoTheBox()
     {
-        Level7 level = level<Level7>(6, l =>
+        Level7 level = null;
+        Stage.level(6, () =>
         {
-            l.box = obj<SpriteRenderer>("box", 0, 0).gameObject;
-            l.box.GetComponent<SpriteRenderer>().size = new Vector2(2, 1);
-            l.ball = obj<Rigidbody2D>("ball", -4.375f, 4).gameObject;
-            l.ball.GetComponent<Rigidbody2D>().gravityScale = 0;
-            l.ball.AddComponent<SpriteRenderer>().size = new Vector2(0.5f, 0.5f);
-            l.handle1 = obj<Transform>("handle1", -4.375f, 5).gameObject;
-            l.handle2 = obj<Transform>("handle2", -4.375f, 6).gameObject;
-            l.shine = obj<Transform>("shine", 0, 0).gameObject;
-            l.shine.SetActive(false);
-            l.ground = obj<SpriteRenderer>("ground", 0, -6).gameObject;
+            SpriteRenderer box = obj<SpriteRenderer>("box", 0, 0);
+            box.size = new Vector2(2, 1);
+            level = box.gameObject.AddComponent<Level7>();
+            level.box = box.gameObject;
+            level.ball = obj<Rigidbody2D>("ball", -4.375f, 4).gameObject;
+            level.ball.GetComponent<Rigidbody2D>().gravityScale = 0;
+            level.ball.AddComponent<SpriteRenderer>().size = new Vector2(0.5f, 0.5f);
+            level.handle1 = obj<Transform>("handle1", -4.375f, 5).gameObject;
+            level.handle2 = obj<Transform>("handle2", -4.375f, 6).gameObject;
+            level.shine = obj<Transform>("shine", 0, 0).gameObject;
+            level.shine.SetActive(false);
+            level.ground = obj<SpriteRenderer>("ground", 0, -6).gameObject;
         });
         Bounds box = level.box.GetComponent<SpriteRenderer>().bounds;
         SpriteRenderer ball = level.ball.GetComponent<SpriteRenderer>();
+        Rigidbody2D body = level.ball.GetComponent<Rigidbody2D>();
+        System.Func<Vector3> gap = () => ball.bounds.center - box.center;
+        Vector3 reach = ball.bounds.extents + box.extents;
         tap(level);
         until(() => level.ball.transform.position.y < box.center.y, 3);
         until(() => level.ball.transform.position.y > 3, 1);
         Assert.True(level.ball.transform.position.y > 3);
         Assert.InRange(level.ball.transform.position.x, -4.375f, -4f);
 
-        until(() => level.ball.transform.position.x >= box.center.x - 0.05f, 4);
+        // The player aims: the ball keeps its sideways speed while it falls onto the box's top.
+        System.Func<float> landing = () => level.ball.transform.position.x + body.velocity.x
+            * System.MathF.Sqrt(2 * (gap().y - reach.y) / 9.81f);
+        until(() => landing() <= box.center.x, 4);
         tap(level);
-        until(() => Mathf.Abs(ball.bounds.center.y - box.center.y) < box.extents.y + ball.bounds.extents.y, 3);
+        until(() => Mathf.Abs(gap().y) < reach.y, 3);
+        Assert.True(Mathf.Abs(gap().x) < reach.x && Mathf.Abs(gap().y) < reach.y);
         level.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D());
         Assert.True(level.shine.activeSelf);
         Host.Run(1.1f);
