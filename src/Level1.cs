@@ -59,6 +59,8 @@ public class Level1 : MonoBehaviour {
             {
                 canDrag = true;
 
+                StopAllCoroutines();
+
                 downY = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
             }
         }

@@ -103,7 +103,7 @@ public class Level10 : MonoBehaviour,IPointerDownHandler,IPointerUpHandler {
         if (Dialog.showed)
             return;
 
-        if (finished)
+        if (finished || fail)
             return;
 
         down = false;

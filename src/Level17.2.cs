@@ -125,6 +125,7 @@ public class Level_bak1: MonoBehaviour
 		if (clickCount == 6) {
 			finish ();
 		} else {
+			canClick = false;
 			StartCoroutine(playUnOrder());
 		}
 	}

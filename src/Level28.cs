@@ -81,7 +81,7 @@ public class Level28 : MonoBehaviour {
 
         if (drag) {
             Vector3 mt = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Vector3 dragT = lastPos - mt;
+            Vector3 dragT = mt - lastPos;
             // Each time the drag covers more than one cell, exactly one step is taken and the
             // reference point moves. Horizontal movement is checked first.
             if (Mathf.Abs(dragT.x) > cellSize.x) {

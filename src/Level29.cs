@@ -50,7 +50,7 @@ public class Level29 : MonoBehaviour {
             if (speed >= 40f) {
                 downPos.z = 0;
                 rb.AddForce(t * forceFactor);
-                rb.AddForceAtPosition(downPos, t * forceFactor);
+                rb.AddForceAtPosition(t * forceFactor, downPos);
             }
             downPos = Vector3.zero;
         }

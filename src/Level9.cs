@@ -124,6 +124,7 @@ public class Level9: MonoBehaviour
 		}
 		downCount = 0;
 		clickItem = null;
+		oneSuccess = false;
 	}
 
 	void finish ()

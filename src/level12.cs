@@ -16,7 +16,7 @@ public class Level12 : MonoBehaviour {
 
     List<int> itemsCopy = new List<int>();
 
-    int num = 0;
+    int num = -1;
 
     Color yellow = new Color(1, 1, 0);
 
@@ -96,7 +96,7 @@ public class Level12 : MonoBehaviour {
             if (finished)
                 break;
 
-            num = 0;
+            num = -1;
 
             shine.gameObject.SetActive(false);
 

@@ -222,9 +222,16 @@ public class LevelTests1
         Assert.Equal(colors[level.items.IndexOf(answered[0])], answered[0].color);
 
         answered.Clear();
+        until(() => lit() != null, 3);
+        Image again = lit();
+        down(level.left);
+        down(level.right);
+        down(level.left);
+        until(() => again.color != yellow, 1);
         for (int k = 0; k < 3; k++)
         {
             until(() => lit() != null, 3);
+            Assert.Equal("Level9", loaded.Last());
             answered.Add(lit());
             down(level.left);
             down(level.right);
@@ -246,6 +253,11 @@ public class LevelTests1
         hold(1.2f);
         until(() => level.transform.localScale.x <= 1, 1);
         Assert.Equal(Vector3.one, level.transform.localScale);
+        level.OnPointerDown(new PointerEventData());
+        until(() => level.transform.localScale.x > 1.75f, 5);
+        until(() => level.transform.localScale.x <= 1.6f, 1);
+        level.OnPointerUp(new PointerEventData());
+        until(() => level.transform.localScale.x <= 1, 1);
         foreach (float scale in new[] { 1.6f, 2.2f, 2.8f, 3.4f, 4f })
             hold(scale);
         solved(9);

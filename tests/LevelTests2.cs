@@ -364,14 +364,16 @@ public class LevelTests2
                 moveTo(p += step * 110);
             release();
         };
-        Vector2 left = new Vector2(-1, 0);
+        Vector2 right = new Vector2(1, 0);
         tap(first);
-        stroke(new[] { left, new Vector2(1, 0) });
+        stroke(new[] { right });
+        Assert.Equal(level.transform.GetChild(13).position, level.mark.transform.position);
+        stroke(new[] { new Vector2(-1, 0) });
         Assert.Equal(Color.black, first.color);
         Assert.False(level.mark.gameObject.activeSelf);
         tap(first);
         for (int row = 0; row < 10; row++)
-            stroke(new[] { left, left, left, left, new Vector2(0, row < 9 ? 1 : 0) });
+            stroke(new[] { right, right, right, right, new Vector2(0, row < 9 ? -1 : 0) });
         solved(27);
     }
 
@@ -392,6 +394,7 @@ public class LevelTests2
         Assert.Equal(p, screenPoint(level));
         drag(p, p + new Vector2(300, 0), 2);
         Host.Run(1);
+        Assert.Equal(1, level.transform.rotation.w, 3);
         solved(28);
     }
 
@@ -440,7 +443,9 @@ public class LevelTests2
         Func<int> heard = () => int.Parse(notes.played.Last().name.Split('/').Last()) - 1;
         Host.Run(2.6f);
         down(level.handle[heard()]);
+        down(level.handle[heard()]);
         Assert.Equal(new Color(1, 1, 0), level.bg[0].color);
+        Assert.Equal(Color.black, level.bg[1].color);
         Host.Run(2.6f);
         down(level.handle[(heard() + 1) % 8]);
         Assert.Equal(Color.black, level.bg[0].color);

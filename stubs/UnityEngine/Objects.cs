@@ -222,6 +222,11 @@ namespace UnityEngine
         {
             Host.routines.RemoveAll(c => c.routine == routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Host.routines.RemoveAll(c => ReferenceEquals(c.owner, this));
+        }
     }
 
     public class Coroutine
