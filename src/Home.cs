@@ -93,15 +93,15 @@ public class Home : MonoBehaviour {
 
         SoundManager.instance.playClick();
 
-        Dictionary<string, string> event1 = new Dictionary<string,string>();
+        Dictionary<string, string> umengEvent = new Dictionary<string,string>();
         // Analytics report the level 1-based; Umeng takes string values, TalkingData takes
         // objects.
-        event1.Add("level", (levelIndex + 1) + string.Empty);
-        Umeng.Analytics.Event("4", event1);
+        umengEvent.Add("level", (levelIndex + 1) + string.Empty);
+        Umeng.Analytics.Event("4", umengEvent);
 
-        Dictionary<string, object> event2 = new Dictionary<string, object>();
-        event2.Add("level", (levelIndex + 1));
-        TalkingDataGA.OnEvent("start", event2);
+        Dictionary<string, object> talkingDataEvent = new Dictionary<string, object>();
+        talkingDataEvent.Add("level", (levelIndex + 1));
+        TalkingDataGA.OnEvent("start", talkingDataEvent);
 
         SoundManager.instance.playBgMusic(false);
     }
@@ -132,14 +132,14 @@ public class Home : MonoBehaviour {
         if (shortcutCache.ContainsKey(levelIndex))
             return shortcutCache[levelIndex];
 
-        Sprite cache = Resources.Load<Sprite>("Images/levelShortcut/level" + (levelIndex + 1));
+        Sprite sprite = Resources.Load<Sprite>("Images/levelShortcut/level" + (levelIndex + 1));
 
-        if (cache == null)
+        if (sprite == null)
             return null;
 
-        shortcutCache.Add(levelIndex,cache);
+        shortcutCache.Add(levelIndex,sprite);
 
-        return cache;
+        return sprite;
     }
 
     public void leftClick()

@@ -19,7 +19,7 @@ public class Level1 : MonoBehaviour {
     //last mouse down position
     float downY = 0;
 
-    float lineInitMount = 0;
+    float lineInitAmount = 0;
 
     bool canDrag = false;
 
@@ -33,7 +33,7 @@ public class Level1 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        lineInitMount = line.fillAmount;
+        lineInitAmount = line.fillAmount;
 
         initY = handle.gameObject.transform.position.y;
 
@@ -140,7 +140,7 @@ public class Level1 : MonoBehaviour {
         // Example: canvasHeight 10 and handle 2 below rest give line +0.2 and cover 0.4; cover
         // hits 1 at half the screen height. Unity clamps fillAmount to 0..1, which lets the == 1
         // test succeed.
-        line.fillAmount = lineInitMount + (initY - anchorPos.y) / canvasHeight;
+        line.fillAmount = lineInitAmount + (initY - anchorPos.y) / canvasHeight;
 
         cover.fillAmount = (initY - anchorPos.y) / canvasHeight * 2f;
     }

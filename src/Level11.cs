@@ -13,7 +13,7 @@ public class Level11 : MonoBehaviour {
     int clickCount2 = 0;
 
 
-    Image sr;
+    Image mix;
 
     public Image image1;
     public Image image2;
@@ -29,7 +29,7 @@ public class Level11 : MonoBehaviour {
 
     void Awake()
     {
-        sr = GetComponent<Image>();
+        mix = GetComponent<Image>();
     }
 
     public void click1(Image image)
@@ -120,7 +120,7 @@ public class Level11 : MonoBehaviour {
         }
 
         // Channels add, e.g. red (1,0,0,1) plus blue (0,0,1,1) gives (1,0,1,2).
-        sr.color = color1 + color2;
+        mix.color = color1 + color2;
 
         // The target is entry 2 of both palettes, so their inspector order decides the answer.
         if (index1 == 2 && index2 == 2)

@@ -37,12 +37,12 @@ public class Level12 : MonoBehaviour {
 	void Start () {
 
         float width = (transform as RectTransform).rect.width;
-        float width2 = (transform as RectTransform).rect.height;
+        float height = (transform as RectTransform).rect.height;
 
 
         // Three cells per row and column, e.g. a width of 310 gives cells 100 wide.
         float cellWidth = (width - 10) / 3;
-        float cellHeight = (width2 - 10) / 3;
+        float cellHeight = (height - 10) / 3;
 
         grid.cellSize = new Vector2(cellWidth, cellHeight);
 

@@ -29,7 +29,7 @@ public class Level16 : MonoBehaviour
     float screenLeft;
     float screenRight;
     float factorDesk = 1.1f;
-    float factorswitch = 0.65f;
+    float factorSwitch = 0.65f;
 
     Color yellow = new Color(1, 1, 0);
     
@@ -111,7 +111,7 @@ public class Level16 : MonoBehaviour
                 desk.transform.position += (delta * factorDesk);
                 light.transform.position += delta;
                 watch.transform.position += delta;
-                switchBtn.transform.position += (delta * factorswitch);
+                switchBtn.transform.position += (delta * factorSwitch);
                 lastPos1 = v1;
                 lastPos2 = v2;
             }

@@ -11,8 +11,8 @@ public class Level20 : MonoBehaviour {
     public Image[] black;
     bool finished;
     Vector3 lastPos;
-    List<GameObject> drageItems = new List<GameObject> ();
-    List<int> drageItemsIndex = new List<int> ();
+    List<GameObject> dragItems = new List<GameObject> ();
+    List<int> dragItemsIndex = new List<int> ();
     Vector2 leftBottom;
     Vector2 rightTop;
     // Use this for initialization
@@ -39,52 +39,52 @@ public class Level20 : MonoBehaviour {
             verify();
             // Snapping runs first, so pieces released just inside 0.2 units are placed exactly
             // before the check.
-            if (drageItems.Count > 0 && check()) {
+            if (dragItems.Count > 0 && check()) {
                 finish ();
                 return;
             } else {
-                drageItems.Clear ();
-                drageItemsIndex.Clear ();
+                dragItems.Clear ();
+                dragItemsIndex.Clear ();
             }
         }
-        if (drageItems.Count > 0) {
+        if (dragItems.Count > 0) {
             Vector3 screenWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            for (int i = 0; i < drageItems.Count; i++) {
-                drageItems[i].transform.position += screenWorld - lastPos;
+            for (int i = 0; i < dragItems.Count; i++) {
+                dragItems[i].transform.position += screenWorld - lastPos;
                 Vector3 pos = Vector3.zero;
                 // Each piece is held to one side of the centre: piece 0 stays above y = 1, piece 1
                 // right of x = 1, piece 2 below y = -1, piece 3 left of x = -1.
-                if (drageItemsIndex [i] == 0) {
-                    if (drageItems [i].transform.position.y <= 1) {
-                        pos = drageItems [i].transform.position;
+                if (dragItemsIndex [i] == 0) {
+                    if (dragItems [i].transform.position.y <= 1) {
+                        pos = dragItems [i].transform.position;
                         pos.y = 1;
-                        drageItems [i].transform.position = pos;
+                        dragItems [i].transform.position = pos;
                     }
                 }
-                if (drageItemsIndex [i] == 1) {
-                    if (drageItems [i].transform.position.x <= 1) {
-                        pos = drageItems [i].transform.position;
+                if (dragItemsIndex [i] == 1) {
+                    if (dragItems [i].transform.position.x <= 1) {
+                        pos = dragItems [i].transform.position;
                         pos.x = 1;
-                        drageItems [i].transform.position = pos;
+                        dragItems [i].transform.position = pos;
                     }
                 }
-                if (drageItemsIndex [i] == 2) {
-                    if (drageItems [i].transform.position.y >= -1) {
-                        pos = drageItems [i].transform.position;
+                if (dragItemsIndex [i] == 2) {
+                    if (dragItems [i].transform.position.y >= -1) {
+                        pos = dragItems [i].transform.position;
                         pos.y = -1;
-                        drageItems [i].transform.position = pos;
+                        dragItems [i].transform.position = pos;
                     }
                 }
-                if (drageItemsIndex [i] == 3) {
-                    if (drageItems [i].transform.position.x >= -1) {
-                        pos = drageItems [i].transform.position;
+                if (dragItemsIndex [i] == 3) {
+                    if (dragItems [i].transform.position.x >= -1) {
+                        pos = dragItems [i].transform.position;
                         pos.x = -1;
-                        drageItems [i].transform.position = pos;
+                        dragItems [i].transform.position = pos;
                     }
                 }
                 // Screen clamping runs after the side limit, so the screen edge wins if both
                 // apply.
-                verifyByScreen (drageItems[i]);
+                verifyByScreen (dragItems[i]);
             }
             lastPos = screenWorld;
         }
@@ -120,29 +120,29 @@ public class Level20 : MonoBehaviour {
         for (int i = 0; i < 4; i++) {
             if (RectTransformUtility.RectangleContainsScreenPoint (movable [i].rectTransform, Input.mousePosition, Camera.main)) {
                 if (i == 0) {
-                    drageItems.Add (movable [0].gameObject);
-                    drageItemsIndex.Add (0);
+                    dragItems.Add (movable [0].gameObject);
+                    dragItemsIndex.Add (0);
                 } else if (i == 1) {
-                    drageItems.Add (movable [0].gameObject);
-                    drageItems.Add (movable [1].gameObject);
-                    drageItems.Add (movable [2].gameObject);
-                    drageItems.Add (movable [3].gameObject);
-                    drageItemsIndex.Add (0);
-                    drageItemsIndex.Add (1);
-                    drageItemsIndex.Add (2);
-                    drageItemsIndex.Add (3);
+                    dragItems.Add (movable [0].gameObject);
+                    dragItems.Add (movable [1].gameObject);
+                    dragItems.Add (movable [2].gameObject);
+                    dragItems.Add (movable [3].gameObject);
+                    dragItemsIndex.Add (0);
+                    dragItemsIndex.Add (1);
+                    dragItemsIndex.Add (2);
+                    dragItemsIndex.Add (3);
                 } else if (i == 2) {
-                    drageItems.Add (movable [0].gameObject);
-                    drageItems.Add (movable [2].gameObject);
-                    drageItemsIndex.Add (0);
-                    drageItemsIndex.Add (2);
+                    dragItems.Add (movable [0].gameObject);
+                    dragItems.Add (movable [2].gameObject);
+                    dragItemsIndex.Add (0);
+                    dragItemsIndex.Add (2);
                 } else if (i == 3) {
-                    drageItems.Add (movable [0].gameObject);
-                    drageItems.Add (movable [2].gameObject);
-                    drageItems.Add (movable [3].gameObject);
-                    drageItemsIndex.Add (0);
-                    drageItemsIndex.Add (2);
-                    drageItemsIndex.Add (3);
+                    dragItems.Add (movable [0].gameObject);
+                    dragItems.Add (movable [2].gameObject);
+                    dragItems.Add (movable [3].gameObject);
+                    dragItemsIndex.Add (0);
+                    dragItemsIndex.Add (2);
+                    dragItemsIndex.Add (3);
                 }
                 return;
             }

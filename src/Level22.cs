@@ -99,13 +99,13 @@ public class Level22 : MonoBehaviour {
         int left = -28;
         int right = 28;
         for (int i = 0; i < Handlers.Length; i++) {
-            float angel = 0;
+            float angle = 0;
             if (Handlers [i].transform.eulerAngles.z != 0) {
                 // Clockwise turn in degrees; e.g. z = 270 gives 90, so factor 2 and the first
                 // handle adds 6 to left and -10 to right.
-                angel = 360 - Handlers [i].transform.eulerAngles.z;
+                angle = 360 - Handlers [i].transform.eulerAngles.z;
             }
-            int factor = (int)angel / 45;
+            int factor = (int)angle / 45;
             left += values [i, 0] * factor;
             right += values [i, 1] * factor;
         }

@@ -80,14 +80,14 @@ public class Level26 : MonoBehaviour {
     /// count. The start value of 100 caps the result when nothing remaining is closer.
     /// </summary>
     float getMinDistance() {
-        float t = 100;
+        float min = 100;
         foreach (var item in copy) {
-            float temp = Vector2.Distance(lastClick.transform.position, item.transform.position);
-            if (temp < t) {
-                t = temp;
+            float distance = Vector2.Distance(lastClick.transform.position, item.transform.position);
+            if (distance < min) {
+                min = distance;
             }
         }
-        return t;
+        return min;
     }
 
     void finish() {

@@ -15,7 +15,7 @@ public class Level7 : MonoBehaviour
 	float time;
 	Rigidbody2D rb;
 	Vector2 velocity;
-	bool falled;
+	bool fallen;
 	float bottom;
 	Vector3 ballPos;
 	Vector3 handle1Pos;
@@ -47,8 +47,8 @@ public class Level7 : MonoBehaviour
 		if (finished)
 			return;
 		// Only the first tap that is not over a tip drops the ball, by turning on gravity.
-		if (!falled && Input.GetMouseButtonDown (0) && !Tips.isPointerOn ()) {
-			falled = true;
+		if (!fallen && Input.GetMouseButtonDown (0) && !Tips.isPointerOn ()) {
+			fallen = true;
 			rb.gravityScale = 1;
 		}
 	}
@@ -59,7 +59,7 @@ public class Level7 : MonoBehaviour
 			return;
 		if (finished)
 			return;
-		if (!falled) {
+		if (!fallen) {
 			time += Time.fixedDeltaTime;
 			// Before the drop the ball swings sideways with x velocity 7·cos(1.6t), a period of
 			// about 3.9 s.
@@ -92,7 +92,7 @@ public class Level7 : MonoBehaviour
 		handle2.transform.position = handle2Pos;
 
 		time = 0;
-		falled = false;
+		fallen = false;
 		rb.gravityScale = 0;
 	}
 

@@ -14,7 +14,7 @@ public class Level8 : MonoBehaviour
 	public Image cover_left;
 	public Image cover_right;
 
-	float radio;
+	float radius;
 	bool drag;
 	GameObject dragItem;
 	Vector3 lastPointer;
@@ -30,7 +30,7 @@ public class Level8 : MonoBehaviour
 	{
 		// The touch radius is 1.5 times the sprite's half-height, and the same radius is used for
 		// both wheels.
-		radio = left.GetComponent<SpriteRenderer> ().bounds.extents.y * 1.5f;
+		radius = left.GetComponent<SpriteRenderer> ().bounds.extents.y * 1.5f;
 
 		leftAngularDrag = left.GetComponent<Rigidbody2D> ().angularDrag;
 		rightAngularDrag = right.GetComponent<Rigidbody2D> ().angularDrag;
@@ -59,12 +59,12 @@ public class Level8 : MonoBehaviour
 			lastPointer = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			// The left wheel is tested first, so it wins when both are in reach. A finished wheel
 			// can no longer be grabbed.
-			if (!leftFinish && Vector2.Distance (lastPointer, left.transform.position) <= radio) {
+			if (!leftFinish && Vector2.Distance (lastPointer, left.transform.position) <= radius) {
 				drag = true;
 				dragItem = left;
 				// Grabbing restores the original drag, undoing the higher drag set on release.
 				dragItem.GetComponent<Rigidbody2D> ().angularDrag = leftAngularDrag;
-			} else if (!rightFinish && Vector2.Distance (lastPointer, right.transform.position) <= radio) {
+			} else if (!rightFinish && Vector2.Distance (lastPointer, right.transform.position) <= radius) {
 				drag = true;
 				dragItem = right;
 				dragItem.GetComponent<Rigidbody2D> ().angularDrag = rightAngularDrag;
