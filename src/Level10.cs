@@ -62,7 +62,6 @@ public class Level10 : MonoBehaviour,IPointerDownHandler,IPointerUpHandler {
             // Grows 0.01 per frame, so a stage takes 60 frames and a 0.3 window lasts 30.
             transform.localScale += increase;
 
-            float stageMin = startScale + stageLength * (stage) - (range / 2);
             float stageMax = startScale + stageLength * (stage) + (range / 2);
 
             // The last stage has no window: holding until scale reaches 4 wins.

@@ -25,7 +25,7 @@ public class Level17 : MonoBehaviour
     // Use this for initialization
     void Awake () {
         oneShotAudio = gameObject.AddComponent<AudioSource>();
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < clips.Length; i++)
         {
             // Files 1–8 become clips 0–7. A handle's index is used directly as a clip index, so
             // there can be at most 8 handles.

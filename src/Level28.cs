@@ -57,10 +57,10 @@ public class Level28 : MonoBehaviour {
         }
         if (Input.GetMouseButtonDown(0)) {
             // The world-space cell size is measured on the first press, after layout has placed
-            // the cells. cells[5] sits directly below cells[0] because rows hold 5 cells.
+            // the cells. cells[cellCountH] sits directly below cells[0], one row of cells on.
             if (cellSize == Vector2.zero) {
                 float cellWidth = cells[1].transform.position.x - cells[0].transform.position.x;
-                float cellHeight = cells[0].transform.position.y - cells[5].transform.position.y;
+                float cellHeight = cells[0].transform.position.y - cells[cellCountH].transform.position.y;
                 cellSize = new Vector2(cellWidth, cellHeight);
             }
 
