@@ -16,7 +16,7 @@ public class Level22 : MonoBehaviour {
     bool drag;
     Vector3 lastPos;
     bool finished;
-    bool isReseting;
+    bool isResetting;
     float forceFactor = 25;
     /// <summary>
     /// One row per handle: how much each 45-degree step adds to the left and right counters.
@@ -37,7 +37,7 @@ public class Level22 : MonoBehaviour {
             return;
         }
         
-        if (finished || isReseting) {
+        if (finished || isResetting) {
             return;
         }
 
@@ -69,7 +69,7 @@ public class Level22 : MonoBehaviour {
             return;
         }
         
-        if (finished || isReseting) {
+        if (finished || isResetting) {
             return;
         }
         if (drag) {
@@ -137,10 +137,10 @@ public class Level22 : MonoBehaviour {
     IEnumerator reset()
     {
         drag = false;
-        isReseting = true;
+        isResetting = true;
         float progressReset = 0.01f;
         float handlerReset = 3f;
-        while (isReseting) {
+        while (isResetting) {
             progressLeft.fillAmount += progressReset;
             if (progressLeft.fillAmount > 1) {
                 progressLeft.fillAmount = 1;
@@ -164,7 +164,7 @@ public class Level22 : MonoBehaviour {
                 }
             }
             if (resetFinish ()) {
-                isReseting = false;
+                isResetting = false;
                 break;
             }
             yield return 0;
@@ -175,13 +175,13 @@ public class Level22 : MonoBehaviour {
     {
         // Done when both bars are full and every handle's rotation is zero.
         bool progress = (progressLeft.fillAmount == 1 && progressRight.fillAmount == 1);
-        bool handler = true;
+        bool handlersAtZero = true;
         for (int i = 0; i < Handlers.Length; i++) {
             if (Handlers [i].transform.rotation.z != 0) {
-                handler = false;
+                handlersAtZero = false;
             }
         }
-        return progress && handler;
+        return progress && handlersAtZero;
     }
 
     GameObject getRotateItem()
